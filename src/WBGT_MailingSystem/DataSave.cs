@@ -2,7 +2,6 @@
  * DataSave holds no state, and its constructor does nothing.
  */
 using Garlenor.Utility;
-using Garlenor.Utility.File;
 
 namespace WBGT_MailingSystem
 {

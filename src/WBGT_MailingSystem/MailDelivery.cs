@@ -711,4 +711,24 @@ namespace WBGT_MailingSystem
 		#region MailDeliveryプロパティ
 		#endregion MailDeliveryプロパティ
 	}
+
+	/// <summary>
+	/// 送信履歴(リングバッファ)構造体
+	/// </summary>
+	public struct MailRecordInfo
+	{
+		public string[] szData;			// 履歴文字列
+		public int nWritePos;			// 書き込み位置
+		public int nReadPos;			// 読み出し位置
+		public bool bIsWriteFull;		// 書き込みが一巡した
+		public bool bIsReadFull;		// 読み出しが一巡した
+	}
+
+	/// <summary>
+	/// 送信メールの種類
+	/// </summary>
+	public enum EMailFlag
+	{
+		TEST_MAIL = MailDelivery.MAIL_TEST		// テストメール
+	}
 }

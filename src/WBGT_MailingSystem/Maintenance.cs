@@ -1,4 +1,3 @@
-using Parameter;
 using System;
 using System.IO;
 using System.Net;
