@@ -950,6 +950,37 @@ namespace Telsano.Mail
 		}
 
 		/// <summary>
+		/// ヘッダ テキストをフィールド単位の配列に分割します。折りたたみ行（CrLf の後に空白またはタブ）はそのフィールドに含めます。
+		/// </summary>
+		/// <param name="headerText">ヘッダ テキスト。</param>
+		/// <returns>フィールドの配列（ヌル値 : データ無し）。</returns>
+		public static String[] ConvertToFieldArray(String headerText)
+		{
+			String[] retFieldArray = null;
+			int fieldCou = 0;
+			String[] lines = headerText.Split(new String[] { CRLF }, StringSplitOptions.None);
+			for(int i = 0; i < lines.Length; i++)
+			{
+				if(lines[i] == "")
+				{
+					continue;
+				}
+				if((0 < fieldCou) && (lines[i].StartsWith(" ") || lines[i].StartsWith("\t")))
+				{
+					// 折りたたみ行は直前のフィールドに続ける
+					retFieldArray[fieldCou - 1] = retFieldArray[fieldCou - 1] + CRLF + lines[i];
+				}
+				else
+				{
+					fieldCou++;
+					retFieldArray = Telsano.Utility.AwArrayConvert.ConvertArrayLength(retFieldArray, fieldCou);
+					retFieldArray[fieldCou - 1] = lines[i];
+				}
+			}
+			return retFieldArray;
+		}
+
+		/// <summary>
 		/// 文字列の文末にある連続する CrLf を除去します。
 		/// </summary>
 		/// <param name="srcText">文末の CrLf を除去したい文字列。</param>

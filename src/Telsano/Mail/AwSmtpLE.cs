@@ -78,7 +78,7 @@ namespace Telsano.Mail
             try
             {
                 _tc.Connect(_server, _port);
-                _stream = _tc.GetStream();
+                _stream = OpenStream(_tc.GetStream());
             }
             catch
             {
@@ -91,15 +91,27 @@ namespace Telsano.Mail
             if (Response.StartsWith("220") == false)
                 result = false;
 
-            sendCommandText("HELO " + _server + CRLF);
-            Response = receiveResponseText();
-            if (Response.StartsWith("250") == false)
+            if (Hello() == false)
                 result = false;
 
 
             if (result == false)
                 sendCommandText("QUIT" + CRLF);
             return result;
+        }
+        #endregion
+
+
+        #region [OpenStream ] [Hello ] メソッド
+        protected virtual Stream OpenStream(NetworkStream stream)
+        {
+            return stream;
+        }
+
+        protected virtual bool Hello()
+        {
+            sendCommandText("HELO " + _server + CRLF);
+            return receiveResponseText().StartsWith("250");
         }
         #endregion
 
@@ -255,7 +267,7 @@ namespace Telsano.Mail
 
 
         #region [sendCommandText ] メソッド
-        private bool sendCommandText(string command)
+        protected bool sendCommandText(string command)
         {
             return sendMessageText(command, Encoding.ASCII);
         }
@@ -295,7 +307,7 @@ namespace Telsano.Mail
 
 
         #region [receiveResponseText ] メソッド
-        private string receiveResponseText()
+        protected string receiveResponseText()
         {
             if (_stream == null)
                 return "";
