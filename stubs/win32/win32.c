@@ -4,7 +4,8 @@
  * work:
  *   USER32.DLL   PostMessage (into Mono's WinForms message queue), GetSystemMenu,
  *                InsertMenuItem, CheckMenuItem, GetMenuState (a system menu kept per window)
- *   kernel32.dll GetPrivateProfileString, WritePrivateProfileString (Windows ini files),
+ *   kernel32.dll GetPrivateProfileString, WritePrivateProfileString (Windows ini files in the
+ *                Japanese ANSI code page, CP932, as Mono hands ANSI strings over in UTF-8),
  *                LCMapString (LCMAP_HALFWIDTH)
  * The program reaches it through the dllmap lines of its App.config.
  */
@@ -14,6 +15,7 @@
 #include <string.h>
 #include <strings.h>
 #include <ctype.h>
+#include <iconv.h>
 
 /* ---------------------------------------------------------------- PostMessage */
 
@@ -168,6 +170,23 @@ typedef struct {
 	int count;
 } IniFile;
 
+/* text converted between code pages in a new string; a copy when it does not convert */
+static char *Recode(const char *text, size_t len, const char *to, const char *from)
+{
+	iconv_t cd = iconv_open(to, from);
+	size_t left = len, room = len * 3 + 1;
+	char *out = malloc(room), *in = (char *)text, *p = out;
+
+	if (cd == (iconv_t)-1 || iconv(cd, &in, &left, &p, &room) == (size_t)-1) {
+		memcpy(out, text, len);
+		p = out + len;
+	}
+	*p = '\0';
+	if (cd != (iconv_t)-1)
+		iconv_close(cd);
+	return out;
+}
+
 /* Windows path (backslashes) to a Linux one */
 static char *ToPath(const char *file)
 {
@@ -180,21 +199,34 @@ static char *ToPath(const char *file)
 
 static void ReadIni(const char *file, IniFile *ini)
 {
-	char *path = ToPath(file);
+	char *path = ToPath(file), *raw, *text, *line;
 	FILE *fp = fopen(path, "rb");
-	char buf[8192];
+	long len;
 
 	ini->lines = NULL;
 	ini->count = 0;
 	free(path);
 	if (fp == NULL)
 		return;
-	while (fgets(buf, sizeof(buf), fp) != NULL) {
-		buf[strcspn(buf, "\r\n")] = '\0';
-		ini->lines = realloc(ini->lines, (ini->count + 1) * sizeof(char *));
-		ini->lines[ini->count++] = strdup(buf);
-	}
+	fseek(fp, 0, SEEK_END);
+	len = ftell(fp);
+	rewind(fp);
+	raw = malloc(len + 1);
+	len = (long)fread(raw, 1, len, fp);
 	fclose(fp);
+	text = Recode(raw, len, "UTF-8", "CP932");
+	free(raw);
+	for (line = text; *line != '\0'; ) {
+		size_t n = strcspn(line, "\r\n");
+		ini->lines = realloc(ini->lines, (ini->count + 1) * sizeof(char *));
+		ini->lines[ini->count++] = strndup(line, n);
+		line += n;
+		if (*line == '\r')
+			line++;
+		if (*line == '\n')
+			line++;
+	}
+	free(text);
 }
 
 static void FreeIni(IniFile *ini)
@@ -285,30 +317,34 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 int WritePrivateProfileString(const char *section, const char *key, const char *value, const char *file)
 {
 	IniFile ini;
-	int end, line;
+	int end, line, n;
 	char *path, *entry;
 	FILE *fp;
 
+	if (value == NULL)
+		value = "";
 	ReadIni(file, &ini);
-	entry = malloc(strlen(key) + strlen(value ? value : "") + 2);
-	sprintf(entry, "%s=%s", key, value ? value : "");
-
 	line = FindKey(&ini, section, key, &end);
+
+	/* a key that is there keeps its name as written in the file */
+	n = line >= 0 ? (int)(strchr(ini.lines[line], '=') - ini.lines[line]) : (int)strlen(key);
+	entry = malloc(n + strlen(value) + 2);
+	sprintf(entry, "%.*s=%s", n, line >= 0 ? ini.lines[line] : key, value);
+
 	if (line >= 0) {
 		free(ini.lines[line]);
 		ini.lines[line] = entry;
 	} else {
-		/* a new key at the end of its section, after the section's last entry */
+		/* a new key goes after the last entry of its section, a new section at the end */
 		if (end < 0) {
 			char *header = malloc(strlen(section) + 3);
 			sprintf(header, "[%s]", section);
 			ini.lines = realloc(ini.lines, (ini.count + 1) * sizeof(char *));
 			ini.lines[ini.count++] = header;
 			end = ini.count;
-		} else {
-			while (end > 0 && ini.lines[end - 1][0] == '\0' && !IsSection(ini.lines[end - 1], section))
-				end--;
 		}
+		while (ini.lines[end - 1][0] == '\0')
+			end--;
 		ini.lines = realloc(ini.lines, (ini.count + 1) * sizeof(char *));
 		memmove(&ini.lines[end + 1], &ini.lines[end], (ini.count - end) * sizeof(char *));
 		ini.lines[end] = entry;
@@ -319,8 +355,11 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
 	fp = fopen(path, "wb");
 	free(path);
 	if (fp != NULL) {
-		for (int i = 0; i < ini.count; i++)
-			fprintf(fp, "%s\r\n", ini.lines[i]);
+		for (int i = 0; i < ini.count; i++) {
+			char *line = Recode(ini.lines[i], strlen(ini.lines[i]), "CP932", "UTF-8");
+			fprintf(fp, "%s\r\n", line);
+			free(line);
+		}
 		fclose(fp);
 	}
 	FreeIni(&ini);
