@@ -50,6 +50,8 @@ namespace WBGT_MailingSystem
             Serial.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(DataReceivedHandler);
             // 動作制御用フラグ判定
             bContinue = true;
+            // Mono では DataReceived が発生しないため、受信をポーリングする
+            if (Type.GetType("Mono.Runtime") != null) new Thread(PollReceived) { IsBackground = true }.Start();
 
             // RS-232C受信バッファ初期化
             RsInfo.m_Buff = new byte[BUFF_LENGTH];
@@ -407,6 +409,25 @@ namespace WBGT_MailingSystem
                 {
                     RsInfo.bAck = true;
                 }
+            }
+        }
+
+        // ===========================================================
+        //   関　数　名： PollReceived
+        //	 機　　能：	 DataReceived が発生しない環境で受信データを監視し、DataReceivedHandler を呼ぶ
+        // ===========================================================
+        private void PollReceived()
+        {
+            while (bContinue)
+            {
+                try
+                {
+                    if (Serial.IsOpen && Serial.BytesToRead > 0) DataReceivedHandler(Serial, null);
+                }
+                catch (Exception)
+                {
+                }
+                Thread.Sleep(10);
             }
         }
 
