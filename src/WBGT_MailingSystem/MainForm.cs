@@ -808,6 +808,8 @@ namespace WBGT_MailingSystem
                 Wbgt.nAvrNumber = int.Parse(Parameter.System.szAvrNumber);
                 Wbgt.nContinuousNumberUp = int.Parse(Parameter.System.szContinuousNumberUp);
                 Wbgt.nContinuousNumberDown = int.Parse(Parameter.System.szContinuousNumberDown);
+
+                UpdateThreshold();
             }
         }
 
