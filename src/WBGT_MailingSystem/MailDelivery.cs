@@ -46,8 +46,8 @@ namespace WBGT_MailingSystem
         private Telsano.Mail.AwSmtp Smtp;
 
         /// <summary>
-        /// MailRecord is static, so every instance shares one log. Each constructor allocates a new
-        /// array of MAX_RECORD slots and resets the positions, which empties the log.
+        /// MailRecord is static, so every instance shares one log. The first constructor allocates
+        /// its MAX_RECORD slots; later instances keep the log as it is.
         /// </summary>
         public static int MAX_RECORD = 20;
 		public static MailRecordInfo MailRecord;
@@ -94,11 +94,14 @@ namespace WBGT_MailingSystem
 		#region MailDeliveryメソッド
 		public MailDelivery()
 		{
-			MailRecord.szData	= new string[MAX_RECORD];
-			MailRecord.nWritePos = 0;
-			MailRecord.nReadPos = 0;
-			MailRecord.bIsWriteFull = false;
-			MailRecord.bIsReadFull = false;
+			if (MailRecord.szData == null)
+			{
+				MailRecord.szData	= new string[MAX_RECORD];
+				MailRecord.nWritePos = 0;
+				MailRecord.nReadPos = 0;
+				MailRecord.bIsWriteFull = false;
+				MailRecord.bIsReadFull = false;
+			}
 
 			// AwSMTPクラスのインスタンスを用意
 			Smtp = new Telsano.Mail.AwSmtp();
