@@ -479,8 +479,8 @@ namespace WBGT_MailingSystem
 
 			// メールメッセージの本文をセットする
 			// BodyテキストをそのままDisplayTextの値として使用する場合は、
-			// DisplayTextに代入する際に、「\n」を「\r\n」に変換します
-			msg.Body.DisplayText = szMailMessageBody.Replace("\n", szCrLf);
+			// DisplayTextに代入する際に、「\r」を除いて「\n」を「\r\n」に変換します
+			msg.Body.DisplayText = szMailMessageBody.Replace("\r", "").Replace("\n", szCrLf);
 
 			// デバッグモードの時は送信メールに付加ファイルを追加
 			if (bIsInternalInfo == true)
