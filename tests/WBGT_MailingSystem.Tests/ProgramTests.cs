@@ -20,6 +20,7 @@ namespace WBGT_MailingSystem.Tests
             if (logger != null && !logger.HasExited)
                 logger.Kill();
             TestEnv.WriteDefaultIni(null);
+            File.Delete(Path.ChangeExtension(TestEnv.DefaultIni, ".dat"));
             if (Directory.Exists(szSaveDir))
                 Directory.Delete(szSaveDir, true);
         }
@@ -70,7 +71,7 @@ namespace WBGT_MailingSystem.Tests
         }
 
         [Fact]
-        public void LaterStartReadsIniWithDecryptedPasswords()
+        public void LaterStartReadsIniAndDatWithDecryptedPasswords()
         {
             string szEncrypted = Convert.ToBase64String(Telsano.Utility.AwCryptogram.Encrypt(Encoding.Unicode.GetBytes("pop-pass"), Parameter.CryptogramKey));
             TestEnv.WriteDefaultIni(new string[,] {
@@ -82,16 +83,22 @@ namespace WBGT_MailingSystem.Tests
                 { Parameter.SYSTEM_INFO, Parameter.AVRNUMBER, "3" },
                 { Parameter.THRESHOLD_INFO, Parameter.LEVEL3, "27.5" },
                 { Parameter.THRESHOLD_INFO, Parameter.LEVELTYPE, "0" } });
+            // 更新確認で保存された dat (Shift_JIS): ソフトウェアが新しければ起動時に知らせる
+            File.WriteAllText(Path.ChangeExtension(TestEnv.DefaultIni, ".dat"), "[Version Infomation]\r\nDatFile=1.01\r\nSoftware=1.02\r\n"
+                + "UpDateMsg=新しい版があります\r\n[System Infomation]\r\nAvrNumber=4\r\n", Encoding.GetEncoding("Shift_JIS"));
+            Func<string> box = TestEnv.AnswerMessageBox("OK");
             MainForm form = new MainForm();
             form.Show();
             Assert.True(TestEnv.Pump(() => form.Visible));
+            Assert.Contains("新しい版があります", box());
+            Assert.Equal("1.01", Parameter.DatFile.szDatFile);
 
             Assert.Equal("smtp.site.example", Parameter.Mail.szSmtpServer);
             Assert.Equal("pop-pass", Parameter.Mail.szPopPassword);
             Assert.True(Parameter.Mail.bSmtpAuth);
             Assert.Equal("a@site.example,b@site.example", Parameter.User.szToAddress);
             Assert.Equal("line1\r\nline2", Parameter.System.szMessageBody);
-            Assert.Equal("3", Parameter.System.szAvrNumber);
+            Assert.Equal("4", Parameter.System.szAvrNumber);                 // dat の値が ini より優先
             Assert.Equal("27.5", Parameter.GetThresholdLevel(3));
             Assert.Equal("10", Parameter.System.szDataSaveInterval);      // ini に無い値は既定値
             CloseMain(form);
