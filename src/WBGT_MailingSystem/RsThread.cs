@@ -50,14 +50,14 @@ namespace WBGT_MailingSystem
             Serial.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(DataReceivedHandler);
             // 動作制御用フラグ判定
             bContinue = true;
-            // Mono では DataReceived が発生しないため、受信をポーリングする
-            if (Type.GetType("Mono.Runtime") != null) new Thread(PollReceived) { IsBackground = true }.Start();
 
             // RS-232C受信バッファ初期化
             RsInfo.m_Buff = new byte[BUFF_LENGTH];
             RsInfo.nCommandLength = 0;
             RsInfo.nWritePos = 0;
             CommandEvent = new AutoResetEvent( false );
+            // Mono では DataReceived が発生しないため、受信をポーリングする
+            if (Type.GetType("Mono.Runtime") != null) new Thread(PollReceived) { IsBackground = true }.Start();
         }
         public int FindWbgtId
         {
