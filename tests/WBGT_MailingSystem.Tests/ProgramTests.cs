@@ -52,6 +52,8 @@ namespace WBGT_MailingSystem.Tests
             Assert.Equal("1", ini.GetValue(Parameter.THRESHOLD_INFO, Parameter.LEVELTYPE, ""));
             Assert.Equal("安静でも熱中症になる可能性があります", ini.GetValue(Parameter.THRESHOLD_INFO, Parameter.CONTENTS56, ""));
             Assert.Equal("False", ini.GetValue(Parameter.MAIL_INFO, Parameter.SMTPS, ""));
+            // 警報の閾値も既定値で判定する (労働衛生用のレベル1 = 18.0)
+            Assert.Equal(18.0, (double)TestEnv.Field(TestEnv.Field(form, "Wbgt"), "dLevel1"));
             CloseMain(form);
         }
 

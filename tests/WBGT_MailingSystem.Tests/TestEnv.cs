@@ -106,7 +106,7 @@ namespace WBGT_MailingSystem.Tests
 
         public static object Field(object obj, string name)
         {
-            return obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+            return obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
         }
 
         // WM_SYSCOMMAND (システムメニューの選択) をフォームの WndProc へ
