@@ -38,11 +38,7 @@ namespace WBGT_MailingSystem.Tests
         public void FirstStartAsksPostCodeAndWritesDefaults()
         {
             TestEnv.WriteDefaultIni(null);
-            TestEnv.Answer(f => f is PostCodeForm, f =>
-            {
-                TestEnv.Find<MaskedTextBox>(f, "maskedTextPostCode").Text = "１２３４５６７";
-                TestEnv.Click(f, "bnRegist");
-            });
+            TestEnv.AnswerPostCode("１２３４５６７");
             MainForm form = new MainForm();
             form.Show();
             Assert.True(TestEnv.Pump(() => File.Exists(TestEnv.DefaultIni)));
@@ -61,11 +57,7 @@ namespace WBGT_MailingSystem.Tests
         public void FirstStartWithShortPostCodeClosesWithoutIni()
         {
             TestEnv.WriteDefaultIni(null);
-            TestEnv.Answer(f => f is PostCodeForm, f =>
-            {
-                TestEnv.Find<MaskedTextBox>(f, "maskedTextPostCode").Text = "123";
-                TestEnv.Click(f, "bnRegist");
-            });
+            TestEnv.AnswerPostCode("123");
             MainForm form = new MainForm();
             form.Show();
             Assert.True(TestEnv.Pump(() => form.IsDisposed || !form.Visible));

@@ -142,11 +142,7 @@ namespace WBGT_MailingSystem.Tests
             Assert.Equal("情報 (/de)", form.Text);
             Assert.Equal("Version " + InfomationForm.SOFTWARE_VERSION, TestEnv.Find<Label>(form, "textVersion").Text);
 
-            TestEnv.Answer(f => f is PostCodeForm, f =>
-            {
-                TestEnv.Find<MaskedTextBox>(f, "maskedTextPostCode").Text = "9876543";
-                TestEnv.Click(f, "bnRegist");
-            });
+            TestEnv.AnswerPostCode("9876543");
             TestEnv.Click(form, "bnPostCode");
             Assert.Equal("987-6543", new KIni().GetValue(Parameter.SYSTEM_INFO, Parameter.POSTCODE, ""));
             Assert.Equal("測定場所\n〒987-6543", TestEnv.Find<Button>(form, "bnPostCode").Text);

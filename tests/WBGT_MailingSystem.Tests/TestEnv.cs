@@ -65,6 +65,16 @@ namespace WBGT_MailingSystem.Tests
             timer.Start();
         }
 
+        // 次に開く郵便番号ダイアログに szCode を入れて登録する
+        public static void AnswerPostCode(string szCode)
+        {
+            Answer(f => f is PostCodeForm, f =>
+            {
+                Find<MaskedTextBox>(f, "maskedTextPostCode").Text = szCode;
+                Click(f, "bnRegist");
+            });
+        }
+
         // メッセージボックスの text を含むものにボタン button で答え、その本文を返す
         public static Func<string> AnswerMessageBox(string button)
         {
