@@ -103,6 +103,7 @@ namespace WBGT_MailingSystem.Tests
             Assert.False(bError);
             Assert.Equal("日x", qp.DecodeToSting("=E6=97=\r\n=A5x", Encoding.UTF8, out bError));        // ソフト改行
             Assert.False(bError);
+            Assert.Equal("設定ファイル\r\nメール送信\r\n", qp.DecodeToSting(qp.EncodeFromString("設定ファイル\r\nメール送信\r\n", Encoding.UTF8), Encoding.UTF8));   // 改行は CRLF に戻る
             Assert.Equal(Encoding.ASCII.GetBytes("a=ZZ"), qp.DecodeToBytes("a=ZZ", out bError));
             Assert.True(bError);
         }

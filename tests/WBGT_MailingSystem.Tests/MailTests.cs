@@ -229,6 +229,8 @@ namespace WBGT_MailingSystem.Tests
             Assert.Equal("cc@site.example", read.Header.Cc);
             Assert.Equal("bcc@site.example", read.Header.Bcc);
             Assert.Equal("警報情報", read.Header.Subject);
+            // Q エンコードの "_" は空白
+            Assert.Equal("測定 結果 report_", new AwMessageRead("Subject: =?utf-8?q?=E6=B8=AC=E5=AE=9A_=E7=B5=90=E6=9E=9C_report=5F?=\r\n\r\n", Jis).Header.Subject);
         }
 
         [Fact]

@@ -167,6 +167,7 @@ namespace Telsano.ExEncoding {
 			srcTempText = srcTempText.Replace(CRLF, "\r");
 			srcTempText = srcTempText.Replace("\n", "\r");
 			srcTempText = srcTempText.Replace("=\r","");
+			srcTempText = srcTempText.Replace("\r", CRLF);
 			int i = 0;
 			while(i < srcTempText.Length) {
 				if(srcTempText.Substring(i, 1) == "=") {

@@ -504,7 +504,7 @@ namespace Telsano.Mail
 					switch(priEncoding.ToLower())
 					{
 						case "q":
-							outReConvert = awQP.DecodeToSting(priSrcEncStr, tmp_priCharsetEnc);
+							outReConvert = awQP.DecodeToSting(priSrcEncStr.Replace("_", " "), tmp_priCharsetEnc);
 							break;
 						case "b":
 							byte[] tmp_srcBytes = Convert.FromBase64String(priSrcEncStr);
