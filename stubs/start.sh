@@ -53,5 +53,8 @@ fi
 python3 -m http.server 80 --bind 127.0.0.1 --directory "$root/stubs/update-server" >/dev/null 2>&1 & pids+=($!)
 sleep 1
 
+# Mono lists other Mono processes under the runtime binary's name: a copy named after the program
+# lets the program find a second running copy of itself
+cp -u "$(readlink -f "$(command -v mono)")" "$out/WBGT_MailingSystem"
 cd "$out"
-MONO_IOMAP=all LD_PRELOAD="$out/libptyserial.so" mono WBGT_MailingSystem.exe "${args[@]}"
+MONO_IOMAP=all LD_PRELOAD="$out/libptyserial.so" ./WBGT_MailingSystem WBGT_MailingSystem.exe "${args[@]}"
