@@ -46,7 +46,7 @@ namespace WBGT_MailingSystem.Tests
                             case "LIST": send("+OK\r\n1 " + Message1.Length + "\r\n2 " + Message2.Length + "\r\n."); break;
                             case "UIDL": send("+OK\r\n1 uid-one\r\n2 uid-two\r\n."); break;
                             case "TOP": string m = msgs[int.Parse(cmd[1]) - 1]; send("+OK\r\n" + m.Substring(0, m.IndexOf("\r\n\r\n") + 4) + "."); break;
-                            case "RETR": send("+OK\r\n" + msgs[int.Parse(cmd[1]) - 1] + "."); break;
+                            case "RETR": send(int.Parse(cmd[1]) > msgs.Length ? "-ERR no such message" : "+OK\r\n" + msgs[int.Parse(cmd[1]) - 1] + "."); break;
                             case "QUIT": send("+OK bye"); listener.Stop(); return;
                             default: send("+OK"); break;
                         }
@@ -67,9 +67,10 @@ namespace WBGT_MailingSystem.Tests
             Assert.Equal(new[] { "1 uid-one", "2 uid-two" }, pop.GetMessageUniqueIdList());
             Assert.Equal("Subject: one\r\nFrom: a@site.example\r\n", pop.ReceiveMessageHeader(1));
             Assert.Equal(Message2.Substring(0, Message2.Length - 2), pop.ReceiveMessage(2));
+            Assert.Equal("", TestEnv.Within(() => pop.ReceiveMessage(3)));         // -ERR は1行で終わる
             pop.DeleteMessage(1);
             pop.Close();
-            Assert.Equal(new[] { "USER user", "PASS secret", "STAT", "LIST", "UIDL", "TOP 1 0", "RETR 2", "DELE 1", "QUIT" }, commands);
+            Assert.Equal(new[] { "USER user", "PASS secret", "STAT", "LIST", "UIDL", "TOP 1 0", "RETR 2", "RETR 3", "DELE 1", "QUIT" }, commands);
         }
 
         [Fact]
@@ -78,6 +79,19 @@ namespace WBGT_MailingSystem.Tests
             AwPopLE pop = new AwPopLE { Server = "127.0.0.1", Port = StartPop(new List<string>()), UserId = "user", Password = "wrong" };
             Assert.False(pop.Connect());
             pop.Close();
+        }
+
+        [Fact]
+        public void PopFailsWhenTheServerClosesMidReply()
+        {
+            AwPopLE pop = new AwPopLE { Server = "127.0.0.1", Port = TestEnv.ServeAndClose("+OK POP3 re"), UserId = "user", Password = "secret" };
+            Assert.False(TestEnv.Within(() => pop.Connect()));
+            pop.ForciblyClose();
+
+            pop = new AwPopLE { Server = "127.0.0.1", Port = TestEnv.ServeAndClose("+OK\r\n", "+OK\r\n", "+OK\r\n", "+OK\r\nSubject: one\r\n\r\nfir"), UserId = "user", Password = "secret" };
+            Assert.True(pop.Connect());
+            Assert.Equal("", TestEnv.Within(() => pop.ReceiveMessage(1)));
+            pop.ForciblyClose();
         }
 
         [Fact]

@@ -209,7 +209,20 @@ namespace WBGT_MailingSystem.Tests
                 Assert.Contains("\r\nTo: b@site.example\r\n", mail.Data);
                 Assert.DoesNotContain("c@site.example", mail.Data);
                 Assert.StartsWith("HELO ", server.Commands[0]);
+
+                // 宛先がすべて拒否され DATA も拒否されたら、本文は送らない
+                server.Refused = "b@site.example";
+                msg.Header.Bcc = "";
+                Assert.True(smtp.Connect());
+                Assert.False(smtp.SendMessage(msg.GetMessage(), Jis));
+                smtp.Close();
+                Assert.True(TestEnv.Pump(() => { lock (server.Commands) return server.Commands.Count(c => c == "QUIT") == 2; }));
+                Assert.DoesNotContain(server.Commands, c => c.StartsWith("Subject:") || c == "body");
             }
+            // 応答の途中で切断されたら接続の失敗
+            AwSmtpLE smtpLE = new AwSmtpLE { Server = "127.0.0.1", Port = TestEnv.ServeAndClose("220 test ES") };
+            Assert.False(TestEnv.Within(() => smtpLE.Connect()));
+            smtpLE.ForciblyClose();
         }
 
         [Fact]
@@ -230,7 +243,16 @@ namespace WBGT_MailingSystem.Tests
             Assert.Equal("bcc@site.example", read.Header.Bcc);
             Assert.Equal("警報情報", read.Header.Subject);
             // Q エンコードの "_" は空白
+            Assert.Equal("", AwMessageProcessing.ConvertToFoldedEncodedAddressFieldValue("", Jis, AwHeaderEncodingType.B));
             Assert.Equal("測定 結果 report_", new AwMessageRead("Subject: =?utf-8?q?=E6=B8=AC=E5=AE=9A_=E7=B5=90=E6=9E=9C_report=5F?=\r\n\r\n", Jis).Header.Subject);
+        }
+
+        [Fact]
+        public void ShortNonAsciiParameterIsOneRfc2231Segment()
+        {
+            string szParameter = AwMessageProcessing.ConvertToFoldedEncodedParameter("filename=設定.ini", Encoding.UTF8, AwHeaderEncodingType.RFC2231);
+            Assert.Equal("filename*=utf-8''%E8%A8%AD%E5%AE%9A%2Eini", szParameter);
+            Assert.Equal("設定.ini", AwMessageProcessing.GetParameterValue("Content-Disposition: attachment; " + szParameter, "filename"));
         }
 
         [Fact]

@@ -126,6 +126,38 @@ namespace WBGT_MailingSystem.Tests
             typeof(Form).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { m });
         }
 
+        // replies[0] を接続直後に、残りを1行受けるごとに送り、最後に切断するサーバ
+        public static int ServeAndClose(params string[] replies)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                    for (int i = 0; i < replies.Length; i++)
+                    {
+                        if (i > 0)
+                            reader.ReadLine();
+                        byte[] b = Encoding.ASCII.GetBytes(replies[i]);
+                        stream.Write(b, 0, b.Length);
+                    }
+                }
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        // f が5秒以内に終わること (止まったままにならないこと) を確かめて結果を返す
+        public static T Within<T>(Func<T> f)
+        {
+            System.Threading.Tasks.Task<T> task = System.Threading.Tasks.Task.Run(f);
+            Xunit.Assert.True(task.Wait(5000), "応答待ちのまま戻らない");
+            return task.Result;
+        }
+
         // ロガー代替 (stubs/wbgt-logger) を起動し、/de が用意されるまで待つ
         public static Process StartLogger(string readings, double seconds, bool outdoor = false)
         {
@@ -157,6 +189,7 @@ namespace WBGT_MailingSystem.Tests
         public readonly List<Mail> Mails = new List<Mail>();
         public readonly List<string> Commands = new List<string>();
         public string Offered = "CRAM-MD5 LOGIN PLAIN";
+        public string Refused = "";                 // RCPT TO を拒否する宛先
         public string User = "user", Password = "secret";
         public string AuthenticatedBy;
         public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
@@ -212,9 +245,16 @@ namespace WBGT_MailingSystem.Tests
                 }
                 else if (cmd.StartsWith("RCPT TO:"))
                 {
+                    if (line.Substring(8).Trim('<', '>') == Refused)
+                    {
+                        send("550 no such user");
+                        continue;
+                    }
                     mail.To.Add(line.Substring(8).Trim('<', '>'));
                     send("250 ok");
                 }
+                else if (cmd == "DATA" && mail.To.Count == 0)
+                    send("503 no valid recipients");
                 else if (cmd == "DATA")
                 {
                     send("354 go");

@@ -285,14 +285,10 @@ namespace Telsano.Mail
 				//ボディ部分
 				string strBodyText = "";
 
-				System.Text.Encoding encAnsi = System.Text.Encoding.Default;
 				System.Text.Encoding encOutCode = _charsetEnc;
 
-				//ユニコード等をShift_JISに変更  デフォルトは　Shift_JIS
-				byte[] binShift_Jis;
-				binShift_Jis = encAnsi.GetBytes(_displayText);
-				//コードを変更
-				byte[] convertBytes = System.Text.Encoding.Convert(encAnsi, encOutCode, binShift_Jis);
+				//表示文字列を指定の文字コードに変更
+				byte[] convertBytes = encOutCode.GetBytes(_displayText);
 
 
 				switch(_contentTransferEncoding)

@@ -114,7 +114,7 @@ namespace Telsano.Mail
 					}
 
 					// RFC2231　title*0*=ISO-8859-1''This%20is%20even%20more%20; title*1*=%2A%2A%2Afun%2A%2A%2A;title*2="isn't it!"
-					string[] splits = tmpTogether.Split('\'');
+					string[] splits = tmpTogether.Split(new char[] { '\'' }, 3);
 
 					if(1 < splits.Length)
 					{
@@ -418,7 +418,7 @@ namespace Telsano.Mail
 								tmp_outEncSrcBytesTogether = tmp_outEncSrcBytesTogether + "%" + tmp_outSrcBytes[i].ToString("X2");
 							}
 
-							if(foldedSrcCharLines.Length == 1)
+							if(foldLines == 1)
 							{
 								// charSetName' is single, should written with no-3digits numbers.
 								// RFC5987: The new extension (HTTPbis draft-05)
@@ -572,7 +572,7 @@ namespace Telsano.Mail
 			String preReplacePostFix = System.Guid.NewGuid().ToString();
 			String suffixSwitched = System.Guid.NewGuid().ToString();
 
-			String[] checkedAdr = ConvertToAddressArray(fieldValue);
+			String[] checkedAdr = ConvertToAddressArray(fieldValue) ?? new String[0];
 			String quoatedPattern = "(\"|\\()(.|\\n)*?(\"|\\))";
 			Regex quotedPhrase = new Regex(quoatedPattern);
 			for(int i = 0; i < checkedAdr.Length; i++)
@@ -796,7 +796,8 @@ namespace Telsano.Mail
 			tmpHTML = tmpHTML.Replace("</td>", "\t");
 			for(int j = 0; j < mccOnTrimMccs.Count; j++)
 			{
-				switch(mccOnTrimMccs[j].Value.ToLower())
+				// 属性や "/" の付いたタグはタグ名だけで判定する (<br />, <p class="x"> など)
+				switch(Regex.Replace(mccOnTrimMccs[j].Value.ToLower(), @"^(</?\w+)[^>]*>$", "$1>"))
 				{
 					case "<br>":
 					case "<p>":

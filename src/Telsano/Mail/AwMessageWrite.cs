@@ -272,14 +272,10 @@ namespace Telsano.Mail
 			// 本文部の処理 ========================================
 			if(_body.PartMessages == null) // マルチパートでない場合
 			{
-				// 既定の文字コードから文字コードを_charsetEncで指定したものに変換する
-				Encoding	DEF_ENC		= Encoding.Default;
-				// The body text is first turned into bytes with the system ANSI code page
-				// (Encoding.Default) and then converted to the message charset.
+				// 本文を_charsetEncで指定した文字コードに変換する
 				Encoding	SET_ENC		= _charsetEnc;
 
-				byte[]	resultiNotConvertedCharacterts = DEF_ENC.GetBytes(_body.DisplayText);
-				byte[]	resultCharacterts = Encoding.Convert(DEF_ENC, SET_ENC, resultiNotConvertedCharacterts);
+				byte[]	resultCharacterts = SET_ENC.GetBytes(_body.DisplayText);
 
 				// コンテンツ転送エンコードを行う
 				workStr = "";

@@ -418,6 +418,9 @@ namespace Telsano.Mail
 
                     // データ受信
                     int readLength = _stream.Read(byteData, 0, byteData.Length);
+                    // 接続が切断された
+                    if (readLength == 0)
+                        throw new IOException();
 
                     // バイト配列(受信メッセージ)から文字列に変換
                     resultText += enc.GetString(byteData, 0, readLength);
@@ -455,6 +458,9 @@ namespace Telsano.Mail
 
                     // データ受信
                     int readLength = _stream.Read(byteData, 0, byteData.Length);
+                    // 接続が切断された
+                    if (readLength == 0)
+                        throw new IOException();
                     ms.Write(byteData, 0, readLength);
 
                     if (5 <= readLength)
@@ -462,7 +468,9 @@ namespace Telsano.Mail
                     else
                         lastCode += Encoding.ASCII.GetString(byteData, 0, readLength);
                 }
-                while (lastCode.EndsWith(CRLF + @"" + '.' + CRLF + "") == false);
+                // 「-ERR」の応答は 1 行で終わる
+                while (lastCode.EndsWith(CRLF + @"" + '.' + CRLF + "") == false
+                    && (ms.GetBuffer()[0] != '-' || lastCode.EndsWith(CRLF) == false));
 
 
                 // バイト配列(受信メッセージ)から文字列に変換
@@ -514,13 +522,18 @@ namespace Telsano.Mail
 
                     // データ受信
                     int readLength = _stream.Read(byteData, 0, byteData.Length);
+                    // 接続が切断された
+                    if (readLength == 0)
+                        throw new IOException();
                     ms.Write(byteData, 0, readLength);
                     if (5 <= readLength)
                         lastCode = Encoding.ASCII.GetString(byteData, readLength - 5, 5);
                     else
                         lastCode += Encoding.ASCII.GetString(byteData, 0, readLength);
                 }
-                while (lastCode.EndsWith(CRLF + @"" + '.' + CRLF + "") == false);
+                // 「-ERR」の応答は 1 行で終わる
+                while (lastCode.EndsWith(CRLF + @"" + '.' + CRLF + "") == false
+                    && (ms.GetBuffer()[0] != '-' || lastCode.EndsWith(CRLF) == false));
 
                 byteData = null;
                 GC.Collect();

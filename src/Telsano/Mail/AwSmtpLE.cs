@@ -246,8 +246,9 @@ namespace Telsano.Mail
 
                 sendCommandText("DATA" + CRLF);
                 Response = receiveResponseText();
+                // DATA が拒否されたらメッセージを送らない
                 if (Response.StartsWith("354") == false)
-                    result = false;
+                    return false;
 
                 sendMessageText(newMessage + "" + CRLF + "." + CRLF + "", enc);
                 Response = receiveResponseText();
@@ -325,6 +326,9 @@ namespace Telsano.Mail
                     Application.DoEvents();
                     Thread.Sleep(10);
                     readLength = _stream.Read(byteData, 0, byteData.Length);
+                    // 接続が切断された
+                    if (readLength == 0)
+                        throw new IOException();
                     resultText += enc.GetString(byteData, 0, readLength);
                 }
                 while (resultText.EndsWith(CRLF) == false);
@@ -340,6 +344,8 @@ namespace Telsano.Mail
                             Application.DoEvents();
                             Thread.Sleep(10);
                             readLength = _stream.Read(byteData, 0, byteData.Length);
+                            if (readLength == 0)
+                                throw new IOException();
                             resultText += enc.GetString(byteData, 0, readLength);
                         }
                         while (resultText.EndsWith(CRLF) == false);

@@ -22,13 +22,13 @@ namespace Telsano.Utility {
 				return retBytes;
 			}
 
-			DESCryptoServiceProvider cdsp = new DESCryptoServiceProvider();
-			cdsp.Key = key;
-			cdsp.IV  = key;
-			ICryptoTransform des = cdsp.CreateEncryptor();
-
-			retBytes = des.TransformFinalBlock(src, 0, src.Length);
-			des.Dispose();
+			using(DESCryptoServiceProvider cdsp = new DESCryptoServiceProvider()) {
+				cdsp.Key = key;
+				cdsp.IV  = key;
+				using(ICryptoTransform des = cdsp.CreateEncryptor()) {
+					retBytes = des.TransformFinalBlock(src, 0, src.Length);
+				}
+			}
 
 			return retBytes;
 		}
@@ -49,13 +49,13 @@ namespace Telsano.Utility {
 				return retBytes;
 			}
 
-			DESCryptoServiceProvider cdsp = new DESCryptoServiceProvider();
-			cdsp.Key = key;
-			cdsp.IV = key;
-			ICryptoTransform des = cdsp.CreateDecryptor();
-			
-			retBytes = des.TransformFinalBlock(src, 0, src.Length);
-			des.Dispose();
+			using(DESCryptoServiceProvider cdsp = new DESCryptoServiceProvider()) {
+				cdsp.Key = key;
+				cdsp.IV = key;
+				using(ICryptoTransform des = cdsp.CreateDecryptor()) {
+					retBytes = des.TransformFinalBlock(src, 0, src.Length);
+				}
+			}
 
 			return retBytes;
 		}
