@@ -191,7 +191,7 @@ class RuleWindowMenu
 		{
 			// WM_SYSCOMMANDでシステムメニューの
 			// コールバックを処理
-			delegates[id].Method.Invoke(form, new object[] { form, null });
+			delegates[id].DynamicInvoke(form, null);
 
 			return true;
 		}

@@ -52,6 +52,7 @@ namespace WBGT_MailingSystem
 			// 履歴の表示
 			RecordForm recordForm	= new RecordForm();
 			recordForm.ShowDialog();
+			recordForm.Dispose();
 		}
 
 		//-------------------------------------------------------------------------------------
@@ -99,6 +100,7 @@ namespace WBGT_MailingSystem
 					bnPostCodeText(true);
 				}
 			}
+			pForm.Dispose();
 		}
 
 		// 郵便番号ボタンのテキストを更新

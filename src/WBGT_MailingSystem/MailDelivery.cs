@@ -633,8 +633,8 @@ namespace WBGT_MailingSystem
 		// サブスレッドで実行するメソッド
 		private void sendMessage_Thread()
 		{
-			// Any exception is swallowed, so the status keeps its last value (0 unless set), and
-			// the finally block always closes the connection.
+			// An exception counts as a failed send (status 3), and the finally block always closes
+			// the connection.
 			try
 			{
 				// ---SMTPサーバへ接続
@@ -672,6 +672,7 @@ namespace WBGT_MailingSystem
 			}
 			catch
 			{
+				nSemdMailStatus = 3;				// 例外の場合も送信の失敗
 			}
 			finally
 			{

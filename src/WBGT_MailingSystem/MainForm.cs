@@ -131,6 +131,7 @@ namespace WBGT_MailingSystem
             MessageBox.Show("このソフトウェアは\n二重起動できません");
             bDoubleRun = true;
             this.Close();
+            return;
         }
         // FormをRoundRectにする(別に必要もないので放置してもいい）
         SetRoundRect(panel1, 10.0f);
@@ -139,6 +140,10 @@ namespace WBGT_MailingSystem
         // 各種初期設定を行う
         // INIファイルの読み込み
         ReadParameter();
+        if (bDoubleRun)
+        {
+            return;         // 郵便番号の登録が取り消された
+        }
 
         //*****************************************************
         // ＲＳ232ＣのＢＧスレッドへ状態の通知を行うために
@@ -330,6 +335,7 @@ namespace WBGT_MailingSystem
                 //********************************************************
                 // WBGTロガーのデータ
                 case WM_WBGTDATA:
+                    bool bTimeOut = (WbgtRealtime.nReciveTimeOut == -1);
                     WbgtRealtime.nReciveTimeOut = RCIVE_TIME_OUT;
                     sWordData = RsThreadClass.szWbgtData;
 
@@ -370,7 +376,7 @@ namespace WBGT_MailingSystem
                         textTgStr.Text = Wbgt.szTgStr;
 
                         // もしタイムアウト中だったら戻す
-                        if (WbgtRealtime.nReciveTimeOut == -1)
+                        if (bTimeOut)
                         {
                             SetLedStatus(LED_RUN);
                         }
@@ -707,7 +713,7 @@ namespace WBGT_MailingSystem
                 nTest = int.Parse(Parameter.INIFILE_VERSION.Replace(".", ""));
                 if (nTest > nInput)
                 {
-                    kini.WriteValue(Parameter.SYSTEM_INFO, Parameter.INIVERSION, Parameter.System.szIniFileVersion);
+                    kini.WriteValue(Parameter.SYSTEM_INFO, Parameter.INIVERSION, Parameter.INIFILE_VERSION);
                 }
 
                 // Datファイルの読み込み
@@ -756,6 +762,7 @@ namespace WBGT_MailingSystem
                 PostCodeForm pForm = new PostCodeForm(Parameter.System.szPostCode);
                 if (pForm.ShowDialog() != DialogResult.OK)
                 {
+                    pForm.Dispose();
                     bDoubleRun = true;
                     this.Close();
                     return;

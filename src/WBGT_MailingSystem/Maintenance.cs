@@ -81,12 +81,21 @@ namespace WBGT_MailingSystem
 
                     //バージョン番号取得
                     StringReader Reader = new StringReader(szDownloadDataTmp);
-                    Reader.ReadLine();
-                    szPointerFile = Reader.ReadLine();
-                    szPointerFile = szPointerFile.Remove(0, 8);
-                    nDatFileVer = int.Parse(szPointerFile.Replace(".", ""));
-                    szDatFile = Parameter.DatFile.szDatFile;
-                    iMineFileVer = int.Parse(szDatFile.Replace(".",""));
+                    try
+                    {
+                        Reader.ReadLine();
+                        szPointerFile = Reader.ReadLine();
+                        szPointerFile = szPointerFile.Remove(0, 8);
+                        nDatFileVer = int.Parse(szPointerFile.Replace(".", ""));
+                        szDatFile = Parameter.DatFile.szDatFile;
+                        iMineFileVer = int.Parse(szDatFile.Replace(".",""));
+                    }
+                    catch (Exception)
+                    {
+                        // バージョン番号が読めないdatファイルは使わない
+                        bRes = false;
+                        break;
+                    }
 
                     //より新しいdatファイルかどうか検査
                     if (nDatFileVer <= iMineFileVer)
@@ -110,6 +119,7 @@ namespace WBGT_MailingSystem
                 }
             }
 
+            wc.Dispose();
             return bRes;
         }
 

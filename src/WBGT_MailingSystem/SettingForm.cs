@@ -216,48 +216,48 @@ namespace WBGT_MailingSystem
 					Ini.WriteValue(Parameter.THRESHOLD_INFO, Parameter.LEVEL5, Parameter.Threshold.szLevel5_U);
 					bUpdateThreshold = true;
 				}
-			}
 
-			if (Parameter.Threshold.szContents01 != textContents01.Text)
-			{
-				Parameter.Threshold.szContents01 = textContents01.Text;
+				if (Parameter.Threshold.szContents01 != textContents01.Text)
+				{
+					Parameter.Threshold.szContents01 = textContents01.Text;
 
-				Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS01, Parameter.Threshold.szContents01);
-			}
+					Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS01, Parameter.Threshold.szContents01);
+				}
 
-			if (Parameter.Threshold.szContents12 != textContents12.Text)
-			{
-				Parameter.Threshold.szContents12 = textContents12.Text;
+				if (Parameter.Threshold.szContents12 != textContents12.Text)
+				{
+					Parameter.Threshold.szContents12 = textContents12.Text;
 
-				Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS12, Parameter.Threshold.szContents12);
-			}
+					Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS12, Parameter.Threshold.szContents12);
+				}
 
-			if (Parameter.Threshold.szContents23 != textContents23.Text)
-			{
-				Parameter.Threshold.szContents23 = textContents23.Text;
+				if (Parameter.Threshold.szContents23 != textContents23.Text)
+				{
+					Parameter.Threshold.szContents23 = textContents23.Text;
 
-				Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS23, Parameter.Threshold.szContents23);
-			}
+					Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS23, Parameter.Threshold.szContents23);
+				}
 
-			if (Parameter.Threshold.szContents34 != textContents34.Text)
-			{
-				Parameter.Threshold.szContents34 = textContents34.Text;
+				if (Parameter.Threshold.szContents34 != textContents34.Text)
+				{
+					Parameter.Threshold.szContents34 = textContents34.Text;
 
-				Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS34, Parameter.Threshold.szContents34);
-			}
+					Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS34, Parameter.Threshold.szContents34);
+				}
 
-			if (Parameter.Threshold.szContents45 != textContents45.Text)
-			{
-				Parameter.Threshold.szContents45 = textContents45.Text;
+				if (Parameter.Threshold.szContents45 != textContents45.Text)
+				{
+					Parameter.Threshold.szContents45 = textContents45.Text;
 
-				Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS45, Parameter.Threshold.szContents45);
-			}
+					Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS45, Parameter.Threshold.szContents45);
+				}
 
-			if (Parameter.Threshold.szContents56 != textContents56.Text)
-			{
-				Parameter.Threshold.szContents56 = textContents56.Text;
+				if (Parameter.Threshold.szContents56 != textContents56.Text)
+				{
+					Parameter.Threshold.szContents56 = textContents56.Text;
 
-				Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS56, Parameter.Threshold.szContents56);
+					Ini.WriteValueEx(Parameter.THRESHOLD_INFO, Parameter.CONTENTS56, Parameter.Threshold.szContents56);
+				}
 			}
 
 			string szLevelType = nLevelType.ToString();
@@ -612,6 +612,10 @@ namespace WBGT_MailingSystem
 		/// <param name="e"></param>
 		void bnAddList_Click(object sender, EventArgs e)
 		{
+			if (textToAddress.Text == "")
+			{
+				return;
+			}
 			if (!StringChecker.isHankaku(textToAddress.Text))
 			{
 				string szMsg = "メールアドレスに\n全角は使用できません";

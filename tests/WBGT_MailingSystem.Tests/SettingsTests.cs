@@ -100,6 +100,7 @@ namespace WBGT_MailingSystem.Tests
         [Fact]
         public void LevelTypeShowsItsThresholdsAndSavesTheType()
         {
+            Parameter.Threshold.szContents34 = "ユーザ独自の警告";
             SettingForm form = new SettingForm(false);
             form.Show();
             TestEnv.Find<RadioButton>(form, "radioSportsLebel").Checked = true;
@@ -109,6 +110,9 @@ namespace WBGT_MailingSystem.Tests
             TestEnv.Click(form, "bnSetOk");
             Assert.True(form.UpdateThreshold);
             Assert.Equal("2", new KIni().GetValue(Parameter.THRESHOLD_INFO, Parameter.LEVELTYPE, ""));
+            // 既定の文面は表示だけで、ユーザ独自の文面を上書きしない
+            Assert.Equal("ユーザ独自の警告", Parameter.Threshold.szContents34);
+            Assert.Equal("", new KIni().GetValue(Parameter.THRESHOLD_INFO, Parameter.CONTENTS34, ""));
         }
 
         [Theory]
@@ -156,6 +160,20 @@ namespace WBGT_MailingSystem.Tests
             TestEnv.SysCommand(form, 500);                  // 配信履歴の表示
             Assert.Equal(new[] { "t3 メール設定エラー", "t2 メール設定エラー", "t1 メール設定エラー" }, szShown);
             form.Close();
+        }
+
+        [Fact]
+        public void SystemMenuItemRunsItsHandlerOnTheHandlersOwnObject()
+        {
+            using (Form form = new Form())
+            {
+                int nCount = 0;
+                RuleWindowMenu menu = new RuleWindowMenu(form);
+                menu.Add("item", 600, new EventHandler((s, e) => nCount++));
+                Message m = Message.Create(form.Handle, 0x0112, (IntPtr)600, IntPtr.Zero);
+                Assert.True(menu.WindowMenuProc(ref m));
+                Assert.Equal(1, nCount);
+            }
         }
 
         // 1回だけ body を返す HTTP サーバ
