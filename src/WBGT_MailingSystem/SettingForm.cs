@@ -485,7 +485,7 @@ namespace WBGT_MailingSystem
 		{
 			FileUtility FU = new FileUtility();
 			string szDir = FU.SelectDir("フォルダを指定してください。", Parameter.System.szSaveDir);
-			if (szDir != Parameter.System.szSaveDir)
+			if (szDir != "")
 			{
 				textSaveDir.Text = szDir;
 			}

@@ -115,6 +115,24 @@ namespace WBGT_MailingSystem.Tests
             Assert.Equal("", new KIni().GetValue(Parameter.THRESHOLD_INFO, Parameter.CONTENTS34, ""));
         }
 
+        [Fact]
+        public void SaveFolderTakesTheFolderPickedAndKeepsTheTextOnCancel()
+        {
+            Parameter.System.bSaveDataToPc = true;
+            Parameter.System.szSaveDir = Path.GetTempPath().TrimEnd('/');
+            SettingForm form = new SettingForm(false);
+            form.Show();
+            foreach (string szButton in new[] { "Cancel", "OK" })
+            {
+                SetText(form, "textSaveDir", "/other");
+                TestEnv.Answer(f => f != form && f.Text == "Browse For Folder", f => TestEnv.Click(f, szButton));
+                TestEnv.Click(form, "bnSaveDirRef");
+                // OK なら保存済みと同じフォルダでも選んだフォルダになる
+                Assert.Equal(szButton == "OK" ? Parameter.System.szSaveDir : "/other", TestEnv.Find<TextBox>(form, "textSaveDir").Text);
+            }
+            form.Close();
+        }
+
         [Theory]
         [InlineData(0, "18.0", "32.0")]
         [InlineData(1, "18.0", "32.0")]

@@ -16,13 +16,19 @@ namespace Garlenor.Utility {
 			YEAR_ON
 			};
 
+		/// <summary>
+		/// このインスタンスが追加したトレース リスナ
+		/// </summary>
+		private TextWriterTraceListener listener;
+
 		#region コンストラクタ群
 		/// <summary>
 		/// "App.log"のファイルが既定のトレース リスナとして追加
 		/// </summary>
 		public GarlenorLog(){
 			string szAppName = "App";
-			Trace.Listeners.Add(new TextWriterTraceListener(szAppName + ".log"));
+			listener = new TextWriterTraceListener(szAppName + ".log");
+			Trace.Listeners.Add(listener);
 		}
 
 		/// <summary>
@@ -37,7 +43,8 @@ namespace Garlenor.Utility {
 			}else{
 				szFileName = szFile + DateTime.Now.ToString("_yyyy");
 			}
-			Trace.Listeners.Add(new TextWriterTraceListener(szFileName + ".log"));
+			listener = new TextWriterTraceListener(szFileName + ".log");
+			Trace.Listeners.Add(listener);
 		}
 		#endregion
 
@@ -55,7 +62,8 @@ namespace Garlenor.Utility {
 		/// 呼び出されると、GarlenorLog クラスのインスタンスによって使用されているすべてのリソースが解放される
 		/// </summary>
 		public void Dispose(){
-			Trace.Listeners.Clear();
+			Trace.Listeners.Remove(listener);
+			listener.Close();
 
 			// このオブジェクトのファイナライザの呼び出しを不要とする
 			GC.SuppressFinalize(this);

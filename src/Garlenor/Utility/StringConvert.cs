@@ -55,7 +55,7 @@ namespace Garlenor.Utility
 			
 			int result = LCMapString( ci.LCID, (uint)mapFlags, source, source.Length ,mapped, mapped.Length );
 
-			if(result < 0) {
+			if(result == 0 && source.Length != 0) {
 				throw new ArgumentException("\"LCMAP_SORTKEY\" is not support " );
 			}
 

@@ -66,11 +66,11 @@ namespace RenvoMex.IndustrialCtrls.Base
                 throw new System.NullReferenceException("Associated control is not valid");
 
             }
-            Rectangle rcBounds = ctrl.Bounds;
-            Gr.FillRectangle(Brushes.White, ctrl.Bounds);
-            Gr.DrawRectangle(Pens.Black, ctrl.Bounds);
-            Gr.DrawLine(Pens.Red, ctrl.Left, ctrl.Top, ctrl.Right, ctrl.Bottom);
-            Gr.DrawLine(Pens.Red, ctrl.Right, ctrl.Top, ctrl.Left, ctrl.Bottom);
+            Rectangle rcBounds = ctrl.ClientRectangle;
+            Gr.FillRectangle(Brushes.White, rcBounds);
+            Gr.DrawRectangle(Pens.Black, rcBounds);
+            Gr.DrawLine(Pens.Red, rcBounds.Left, rcBounds.Top, rcBounds.Right, rcBounds.Bottom);
+            Gr.DrawLine(Pens.Red, rcBounds.Right, rcBounds.Top, rcBounds.Left, rcBounds.Bottom);
         }
 
     }
