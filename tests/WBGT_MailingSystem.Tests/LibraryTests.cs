@@ -2,11 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Garlenor.Utility;
 using Telsano.ExEncoding;
 using Telsano.Mail;
@@ -23,37 +20,30 @@ namespace WBGT_MailingSystem.Tests
         // POP3 サーバ (テスト用): 2通を持ち、受けたコマンドを記録する
         static int StartPop(List<string> commands)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            new Thread(() =>
+            return TestEnv.ServeOne(stream =>
             {
-                using (TcpClient client = listener.AcceptTcpClient())
+                StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                Action<string> send = s => { byte[] b = Encoding.ASCII.GetBytes(s + "\r\n"); stream.Write(b, 0, b.Length); };
+                send("+OK POP3 ready");
+                string line;
+                while ((line = reader.ReadLine()) != null)
                 {
-                    NetworkStream stream = client.GetStream();
-                    StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                    Action<string> send = s => { byte[] b = Encoding.ASCII.GetBytes(s + "\r\n"); stream.Write(b, 0, b.Length); };
-                    send("+OK POP3 ready");
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
+                    lock (commands) commands.Add(line);
+                    string[] cmd = line.Split(' ');
+                    string[] msgs = { Message1, Message2 };
+                    switch (cmd[0])
                     {
-                        lock (commands) commands.Add(line);
-                        string[] cmd = line.Split(' ');
-                        string[] msgs = { Message1, Message2 };
-                        switch (cmd[0])
-                        {
-                            case "PASS": send(cmd[1] == "secret" ? "+OK" : "-ERR refused"); break;
-                            case "STAT": send("+OK 2 " + (Message1.Length + Message2.Length)); break;
-                            case "LIST": send("+OK\r\n1 " + Message1.Length + "\r\n2 " + Message2.Length + "\r\n."); break;
-                            case "UIDL": send("+OK\r\n1 uid-one\r\n2 uid-two\r\n."); break;
-                            case "TOP": string m = msgs[int.Parse(cmd[1]) - 1]; send("+OK\r\n" + m.Substring(0, m.IndexOf("\r\n\r\n") + 4) + "."); break;
-                            case "RETR": send(int.Parse(cmd[1]) > msgs.Length ? "-ERR no such message" : "+OK\r\n" + msgs[int.Parse(cmd[1]) - 1] + "."); break;
-                            case "QUIT": send("+OK bye"); listener.Stop(); return;
-                            default: send("+OK"); break;
-                        }
+                        case "PASS": send(cmd[1] == "secret" ? "+OK" : "-ERR refused"); break;
+                        case "STAT": send("+OK 2 " + (Message1.Length + Message2.Length)); break;
+                        case "LIST": send("+OK\r\n1 " + Message1.Length + "\r\n2 " + Message2.Length + "\r\n."); break;
+                        case "UIDL": send("+OK\r\n1 uid-one\r\n2 uid-two\r\n."); break;
+                        case "TOP": string m = msgs[int.Parse(cmd[1]) - 1]; send("+OK\r\n" + m.Substring(0, m.IndexOf("\r\n\r\n") + 4) + "."); break;
+                        case "RETR": send(int.Parse(cmd[1]) > msgs.Length ? "-ERR no such message" : "+OK\r\n" + msgs[int.Parse(cmd[1]) - 1] + "."); break;
+                        case "QUIT": send("+OK bye"); return;
+                        default: send("+OK"); break;
                     }
                 }
-            }) { IsBackground = true }.Start();
-            return ((IPEndPoint)listener.LocalEndpoint).Port;
+            });
         }
 
         [Fact]

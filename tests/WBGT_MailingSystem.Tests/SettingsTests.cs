@@ -2,10 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using Garlenor.Utility;
 using Xunit;
@@ -197,24 +194,17 @@ namespace WBGT_MailingSystem.Tests
         // 1回だけ body を返す HTTP サーバ
         static string ServeOnce(byte[] body)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            new Thread(() =>
+            int nPort = TestEnv.ServeOne(stream =>
             {
-                using (TcpClient client = listener.AcceptTcpClient())
+                StreamReader reader = new StreamReader(stream);
+                while (reader.ReadLine() != "")
                 {
-                    NetworkStream stream = client.GetStream();
-                    StreamReader reader = new StreamReader(stream);
-                    while (reader.ReadLine() != "")
-                    {
-                    }
-                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n");
-                    stream.Write(head, 0, head.Length);
-                    stream.Write(body, 0, body.Length);
                 }
-                listener.Stop();
-            }) { IsBackground = true }.Start();
-            return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/software/update/wbgt-2xx/WBGT_MailingSystem.dat";
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n");
+                stream.Write(head, 0, head.Length);
+                stream.Write(body, 0, body.Length);
+            });
+            return "http://127.0.0.1:" + nPort + "/software/update/wbgt-2xx/WBGT_MailingSystem.dat";
         }
 
         [Theory]

@@ -126,28 +126,34 @@ namespace WBGT_MailingSystem.Tests
             typeof(Form).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { m });
         }
 
-        // replies[0] を接続直後に、残りを1行受けるごとに送り、最後に切断するサーバ
-        public static int ServeAndClose(params string[] replies)
+        // 127.0.0.1 の空きポートで1回だけ接続を受け、session が終われば切断して待受けもやめる
+        public static int ServeOne(Action<NetworkStream> session)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             new Thread(() =>
             {
                 using (TcpClient client = listener.AcceptTcpClient())
-                {
-                    NetworkStream stream = client.GetStream();
-                    StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                    for (int i = 0; i < replies.Length; i++)
-                    {
-                        if (i > 0)
-                            reader.ReadLine();
-                        byte[] b = Encoding.ASCII.GetBytes(replies[i]);
-                        stream.Write(b, 0, b.Length);
-                    }
-                }
+                    session(client.GetStream());
                 listener.Stop();
             }) { IsBackground = true }.Start();
             return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        // replies[0] を接続直後に、残りを1行受けるごとに送り、最後に切断するサーバ
+        public static int ServeAndClose(params string[] replies)
+        {
+            return ServeOne(stream =>
+            {
+                StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                for (int i = 0; i < replies.Length; i++)
+                {
+                    if (i > 0)
+                        reader.ReadLine();
+                    byte[] b = Encoding.ASCII.GetBytes(replies[i]);
+                    stream.Write(b, 0, b.Length);
+                }
+            });
         }
 
         // f が5秒以内に終わること (止まったままにならないこと) を確かめて結果を返す
