@@ -97,7 +97,7 @@ namespace WBGT_MailingSystem
 			}
 
 			// UserInfoタブ
-			listAddressView.Columns.Add("*******", IDM_DEBUG_MENUE);
+			listAddressView.Columns.Add("*******", 500);
 			szToAddress = Parameter.User.szToAddress;
 			SetToAddressStr();
 			bnAddListEnable();
