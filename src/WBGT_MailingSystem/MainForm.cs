@@ -204,7 +204,7 @@ namespace WBGT_MailingSystem
         }
         else
         {
-            WbgtRealtime.nCount = 10;
+            WbgtRealtime.nCount = MAX_JUDGE_COUNT;
         }
         WbgtRealtime.nOutInCount = 0;
         WbgtRealtime.nReciveTimeOut = -1;
@@ -402,7 +402,7 @@ namespace WBGT_MailingSystem
                             if (++nWbgtMailSendCount >= int.Parse(Parameter.System.szMailDeliveryInterval))
                             {
                                 SetLedStatus(LED_MAIL);                 // 配信中
-                                bool bRet = SendMail.SendMailDelivery(0);          // 配信処理
+                                bool bRet = SendMail.SendMailDelivery(MailDelivery.MAIL_INTERVAL);          // 配信処理
                                 SetSendMailInfo(bRet);
                                 SetLedStatus(LED_RUN);                  // 配信中を解除
                                 nWbgtMailSendCount = 0;                 // 配信カウンタをクリア
@@ -431,7 +431,7 @@ namespace WBGT_MailingSystem
                             {
                                 if (Parameter.System.szCompanyMailAddress != "")
                                 {
-                                    SendMail.SendMailDelivery(1);
+                                    SendMail.SendMailDelivery(MailDelivery.MAIL_INTERVAL_C);
                                 }
                             }
                         }
