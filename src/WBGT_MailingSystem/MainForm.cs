@@ -362,7 +362,7 @@ namespace WBGT_MailingSystem
                             {
                                 dSum += Wbgt.dData[n];
                             }
-                            Wbgt.dAvrData = dSum / (double)Wbgt.nAvrNumber;     // WBGTの平均値
+                            Wbgt.dAvrData = dSum / Wbgt.nAvrNumber;             // WBGTの平均値
                         }
                     }
 

@@ -65,11 +65,9 @@ namespace WBGT_MailingSystem
                 {
                     Data = wc.DownloadData(szSeverFile);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     bRes = false;
-
-                    string szErrMsg = ex.Message;
                 }
 
                 if (bRes)

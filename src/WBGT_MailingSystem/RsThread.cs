@@ -125,9 +125,8 @@ namespace WBGT_MailingSystem
                 {
                     Serial.Open();
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string msg = ex.Message;
                     continue;
                 }
                 // RS-232C受信バッファ初期化
@@ -136,14 +135,13 @@ namespace WBGT_MailingSystem
                 //要求コマンド送信（バージョン）
                 try
                 {
-                    Serial.Write(new byte[] { (byte)RS_STX }, 0, 1);
+                    Serial.Write(new byte[] { RS_STX }, 0, 1);
                     Serial.Write("#");
                     Serial.Write("v");
-                    Serial.Write(new byte[] { (byte)3 }, 0, 1);
+                    Serial.Write(new byte[] { 3 }, 0, 1);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string msg = ex.Message;
                 }
                 // 0.3s待ち
                 for (int retry = 0; retry < 3; retry++)
@@ -190,34 +188,23 @@ namespace WBGT_MailingSystem
             RsInfo.nWritePos = 0;
 
             // 要求コマンド送信
-            Serial.Write(new byte[] { (byte)RS_STX }, 0, 1);    // 開始コード
+            Serial.Write(new byte[] { RS_STX }, 0, 1);          // 開始コード
             Serial.Write("T");                                  // 時刻設定
 
             // 内部時刻を現在時刻に設定する
             nowTime = DateTime.Now;
 
             szBuff = nowTime.ToString("yyyy/MM/dd HH:mm:ss");   // 内部時刻取得
-            string strTm0 = szBuff.Substring(2, 1);             // 01年を抜きとって
-
-            Serial.Write(strTm0);                                 // 送信(年)
-            string strTm1 = szBuff.Substring(3, 1);
-            Serial.Write(strTm1);                                 // 送信(年)
-            string strTm2 = szBuff.Substring(5, 1);
-            Serial.Write(strTm2);                                 // 送信(月)
-            string strTm3 = szBuff.Substring(6, 1);
-            Serial.Write(strTm3);                                 // 送信(月)
-            string strTm4 = szBuff.Substring(8, 1);
-            Serial.Write(strTm4);                                 // 送信(日)
-            string strTm5 = szBuff.Substring(9, 1);
-            Serial.Write(strTm5);                                 // 送信(日)
-            string strTm6 = szBuff.Substring(11, 1);
-            Serial.Write(strTm6);                                 // 送信(時)
-            string strTm7 = szBuff.Substring(12, 1);
-            Serial.Write(strTm7);                                 // 送信(時)
-            string strTm8 = szBuff.Substring(14, 1);
-            Serial.Write(strTm8);                                 // 送信(分)
-            string strTm9 = szBuff.Substring(15, 1);
-            Serial.Write(strTm9);                                 // 送信(分)
+            Serial.Write(szBuff.Substring(2, 1));               // 送信(年) 01年を抜きとって
+            Serial.Write(szBuff.Substring(3, 1));               // 送信(年)
+            Serial.Write(szBuff.Substring(5, 1));               // 送信(月)
+            Serial.Write(szBuff.Substring(6, 1));               // 送信(月)
+            Serial.Write(szBuff.Substring(8, 1));               // 送信(日)
+            Serial.Write(szBuff.Substring(9, 1));               // 送信(日)
+            Serial.Write(szBuff.Substring(11, 1));              // 送信(時)
+            Serial.Write(szBuff.Substring(12, 1));              // 送信(時)
+            Serial.Write(szBuff.Substring(14, 1));              // 送信(分)
+            Serial.Write(szBuff.Substring(15, 1));              // 送信(分)
 
             Serial.Write("0");                                           // 送信(秒)
             Serial.Write("0");                                           // 送信(@)

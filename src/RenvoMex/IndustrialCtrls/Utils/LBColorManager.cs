@@ -47,7 +47,7 @@ namespace RenvoMex.IndustrialCtrls.Utils
             float fBlend = 0;
             int aBlend = Math.Min(alpha, 200);
             aBlend = Math.Max(aBlend, 0);
-            double sBlend = (double)(aBlend - 100.0) / 100.0;
+            double sBlend = (aBlend - 100.0) / 100.0;
             if (sBlend > 0)
             {
                 fBlend = 255;
@@ -62,7 +62,7 @@ namespace RenvoMex.IndustrialCtrls.Utils
             r = (byte)BlendColour(r, fBlend, sBlend);
             g = (byte)BlendColour(g, fBlend, sBlend);
             b = (byte)BlendColour(b, fBlend, sBlend);
-            return Color.FromArgb((int)a, (int)r, (int)g, (int)b);
+            return Color.FromArgb(a, r, g, b);
         }
     }
 }
