@@ -66,7 +66,7 @@ namespace WBGT_MailingSystem
 		/// Send status: 0 is success, 2 is a failed connect, 3 is a failed send and -1 is a forced
 		/// stop.
 		/// </summary>
-		private int nSemdMailStatus;
+		private int nSendMailStatus;
 		/// <summary>
 		/// False means the callback must log the outcome. Only interval and level mails clear it,
 		/// so company data mails and test mails leave no outcome entry.
@@ -341,7 +341,7 @@ namespace WBGT_MailingSystem
 
 			// サブスレッドでメール送信処理を行う
 			bIsSending = true;
-			nSemdMailStatus = 0;
+			nSendMailStatus = 0;
 
 			d_sendMessage d = new d_sendMessage(sendMessage_Thread);
 			// BeginInvoke runs sendMessage_Thread on a thread-pool thread, and
@@ -363,7 +363,7 @@ namespace WBGT_MailingSystem
 					// the callback can clear bIsSending.
 					Smtp.ForciblyClose();
 					bBreakRequested = false;
-					nSemdMailStatus = -1;
+					nSendMailStatus = -1;
 				}
 			}
 
@@ -372,7 +372,7 @@ namespace WBGT_MailingSystem
 			d.EndInvoke(ar);
 
 			// Returns true only for status 0; the success box appears only for test mails.
-			if (nSemdMailStatus == 0)
+			if (nSendMailStatus == 0)
 			{
 				if (bShowErrMsg)
 				{
@@ -569,7 +569,7 @@ namespace WBGT_MailingSystem
 					break;
 				case MAIL_ERROR:
 					// Appends the send status, for example " (2)" after a failed connect.
-					szDescript = string.Format(" ({0})", nSemdMailStatus);
+					szDescript = string.Format(" ({0})", nSendMailStatus);
 					MailRecord.szData[MailRecord.nWritePos] = szMailTime + " メールの配信に失敗しました" + szDescript;
 					break;
 				case MAIL_NOERROR:
@@ -648,7 +648,7 @@ namespace WBGT_MailingSystem
                                             "確認", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                     // The status codes set here are what RecordSendMail shows in a failure entry.
-                    nSemdMailStatus = 2;				// 接続が失敗の場合
+                    nSendMailStatus = 2;				// 接続が失敗の場合
 					return;
 				}
 
@@ -667,12 +667,12 @@ namespace WBGT_MailingSystem
                         MessageBox.Show(szMessage,
                                             "確認", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
-                    nSemdMailStatus = 3;				// 送信が失敗の場合
+                    nSendMailStatus = 3;				// 送信が失敗の場合
 				}
 			}
 			catch
 			{
-				nSemdMailStatus = 3;				// 例外の場合も送信の失敗
+				nSendMailStatus = 3;				// 例外の場合も送信の失敗
 			}
 			finally
 			{
@@ -685,7 +685,7 @@ namespace WBGT_MailingSystem
 		{
 			// Status 0 or below is logged as a finished delivery, and a positive status as a
 			// failure. Each is written only if the interval or level branch asked for it.
-			if (nSemdMailStatus <= 0)
+			if (nSendMailStatus <= 0)
 			{
 				// 送信結果の記録
 				if (bIsWriteRecord == false)

@@ -81,7 +81,7 @@ namespace WBGT_MailingSystem
         }
 
  
-        private bool bMeagerCondition;
+        private bool bMeasureCondition;
         private bool bDoubleRun = false;
 
         // ＬＥＤのステータス格納
@@ -175,7 +175,7 @@ namespace WBGT_MailingSystem
 
         //*****************************************************
         // 各種変数の初期化
-        bMeagerCondition    = false;
+        bMeasureCondition   = false;
         nWbgtMailSendCount  = 0;
 
         if (bCompanyMail)
@@ -222,10 +222,10 @@ namespace WBGT_MailingSystem
     //---------------------------------------------------------
     private void StartBn_Click(object sender, EventArgs e)
     {
-        if(bMeagerCondition==false)
+        if(bMeasureCondition==false)
         {
             // ボタンの名称変更
-            bMeagerCondition = true;
+            bMeasureCondition = true;
             SetLedStatus( LED_RUN );
             RsThreadClass.SendSetTime();
             RsThreadClass.SendSetMemInterval();
@@ -243,7 +243,7 @@ namespace WBGT_MailingSystem
         else
         {
             // ボタンの名称変更
-            bMeagerCondition = false;
+            bMeasureCondition = false;
             SetLedStatus( LED_NORUN  );
             bnStart.Text = "開始";
         }
@@ -252,7 +252,7 @@ namespace WBGT_MailingSystem
     //---------------------------------------------------------
     private void SettingBn_Click(object sender, EventArgs e)
     {
-        SettingForm sForm = new SettingForm(bMeagerCondition);
+        SettingForm sForm = new SettingForm(bMeasureCondition);
         sForm.ShowDialog();
         sForm.Dispose();
 
@@ -367,7 +367,7 @@ namespace WBGT_MailingSystem
                     }
 
                     // 測定中のデータの場合
-                    if (bMeagerCondition)
+                    if (bMeasureCondition)
                     {
                         // 画面更新
                         textWbgtStr.Text = Wbgt.szWbgtStr;
@@ -440,7 +440,7 @@ namespace WBGT_MailingSystem
                             if (WbgtRealtime.nCount > 0)
                             {
                                 // リアルタイムデータ要求
-                                RsThreadClass.SwndRequestRealtimeData();
+                                RsThreadClass.SendRequestRealtimeData();
                             }
                         }
                     }

@@ -18,9 +18,9 @@ namespace WBGT_MailingSystem
         public string szWbgtData;				// WBGTデータ
         public string szWbgtRealtimeData;		// WBGTリアルタイムデータ
         private bool bContinue;					// ループ制御
-        private int n_nFindWbgtId;				// WBGTセンサー発見メッセージＩＤ
-        private int n_nWbgtDataId;				// WBGTデータＩＤ
-        private int n_nWbgtRealtimeDataId;		// WBGTリアルタイムデータＩＤ
+        private int m_nFindWbgtId;				// WBGTセンサー発見メッセージＩＤ
+        private int m_nWbgtDataId;				// WBGTデータＩＤ
+        private int m_nWbgtRealtimeDataId;		// WBGTリアルタイムデータＩＤ
         private IntPtr hWnd;					// 親呼び出し元ハンドル
 
 
@@ -63,33 +63,33 @@ namespace WBGT_MailingSystem
         {
             get
             {
-                return n_nFindWbgtId;
+                return m_nFindWbgtId;
             }
             set
             {
-                n_nFindWbgtId = value;
+                m_nFindWbgtId = value;
             }
         }
         public int WbgtDataId
         {
             get
             {
-                return n_nWbgtDataId;
+                return m_nWbgtDataId;
             }
             set
             {
-                n_nWbgtDataId = value;
+                m_nWbgtDataId = value;
             }
         }
         public int WbgtRealtimeDataId
         {
             get
             {
-                return n_nWbgtRealtimeDataId;
+                return m_nWbgtRealtimeDataId;
             }
             set
             {
-                n_nWbgtRealtimeDataId = value;
+                m_nWbgtRealtimeDataId = value;
             }
         }
         private int CheckWbgtPort()
@@ -157,7 +157,7 @@ namespace WBGT_MailingSystem
                         //WBGTが接続されたポートを記憶
                         szComPortStr = portName;
                         //通信処理こすスレッドにメッセージ送信
-                        PostMessage((int)hWnd, n_nFindWbgtId, 0, 0);
+                        PostMessage((int)hWnd, m_nFindWbgtId, 0, 0);
                         return 1;
                     }
                 }
@@ -254,7 +254,7 @@ namespace WBGT_MailingSystem
             ClearRsBuff();
             return (RsInfo.bAck);   // 送信正常ならTrueが返る 
         }
-        public void SwndRequestRealtimeData()
+        public void SendRequestRealtimeData()
         {
             Serial.Write(new byte[] { RS_STX }, 0, 1);
             Serial.Write("$");
@@ -330,7 +330,7 @@ namespace WBGT_MailingSystem
                         // 値代入
                         szWbgtData = strBuff.Substring(2, 38);
                         // 親に対してメッセージ送信
-                        PostMessage((int)hWnd, n_nWbgtDataId, 0, 0);
+                        PostMessage((int)hWnd, m_nWbgtDataId, 0, 0);
                         break;
                     case RSDATA_WBGT_REALTIME:
                         // 文字列変換
@@ -338,7 +338,7 @@ namespace WBGT_MailingSystem
                         // 値代入
                         szWbgtRealtimeData = strBuff.Substring(4, 16);
                         // 親に対してメッセージ送信
-                        PostMessage((int)hWnd, n_nWbgtRealtimeDataId, 0, 0);
+                        PostMessage((int)hWnd, m_nWbgtRealtimeDataId, 0, 0);
                         break;
                     default:
                         break;

@@ -23,7 +23,7 @@ namespace WBGT_MailingSystem
 		bool bUpdateMail;		// 警戒情報が更新されたかどうか ... メールサーバ関係
 		int nLevelType;			// WBGT値閾値の使用形態
 
-		public SettingForm(bool bMeagerCondition)
+		public SettingForm(bool bMeasureCondition)
 		{
 			InitializeComponent();
 
@@ -90,7 +90,7 @@ namespace WBGT_MailingSystem
 			textTestEmailAddressEnable();
 
 			// 開始条件が整っていない場合、[テスト送信] ボタンと [保存] ボタンを使用不可にする
-			if(bMeagerCondition)
+			if(bMeasureCondition)
 			{
 				bnMailTest.Enabled = false;
 				bnSetOk.Enabled = false;
