@@ -92,7 +92,6 @@ namespace WBGT_MailingSystem
 					Ini	= new KIni();
 
 					Parameter.System.szPostCode = pForm.szPostCode;
-					pForm.Dispose();
 					// The in-memory value is updated first, then saved under Parameter.SYSTEM_INFO
 					// and Parameter.POSTCODE in the ini file named after the product.
 					Ini.WriteValue(Parameter.SYSTEM_INFO, Parameter.POSTCODE, Parameter.System.szPostCode);
